@@ -1,0 +1,123 @@
+using Amazon.CloudFormation;
+using Amazon.CloudFormation.Model;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Web.Script.Serialization;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace RegionalMap.Views
+{
+    /// <summary>
+    /// Interaction logic for ViewRequestInstance.xaml
+    /// </summary>
+    public partial class ViewRequestInstance : UserControl
+    {
+        List<CloudFrontParameter> Items;
+        string Filepath;
+        /// <summary>
+        /// Builds one input per String parameter of the template, then a Create button.
+        /// </summary>
+        public ViewRequestInstance(string filepath)
+        {
+            InitializeComponent();
+            int i = 0;
+            string cf = File.ReadAllText(filepath);
+            Filepath = filepath;
+            // The Parameters block is cut out as raw text between "Parameters": and the next
+            // "Resources" and must come before it.
+            int a = cf.IndexOf("\"Parameters\":") + "\"Parameters\":".Length;
+            int b = cf.IndexOf("Resources");
+            string tmp = cf.Substring(a, b - a);
+            // Drops the text from the last comma on, so the block must end with a comma before
+            // "Resources".
+            tmp = tmp.Substring(0, tmp.LastIndexOf(","));
+            Items = CloudFrontParameter.GetFromJson(tmp);
+            for (; i < Items.Count; i++)
+            {
+                // Free String parameters get a text box; those with AllowedValues get a combo box.
+                // Other types get no control.
+                if (Items[i].Type == "String" && Items[i].AllowedValues.Count == 0)
+                {
+                    Items[i].Crtl = WpfHelper.GetTextbox(Items[i].Name, Items[i].Name);
+                    MainStack.Children.Add(Items[i].Crtl);
+                }
+                if (Items[i].Type == "String" && Items[i].AllowedValues.Count > 0)
+                {
+                    Items[i].Crtl = WpfHelper.GetCombobox(Items[i].Name, Items[i].Name, Items[i].AllowedValues);
+                    MainStack.Children.Add(Items[i].Crtl);
+                }
+
+
+            }
+            Button btCreate = new Button();
+            btCreate.Content = "Create";
+            btCreate.Click += BtCreate_Click;
+
+            MainStack.Children.Add(btCreate);
+        }
+
+        private void BtCreate_Click(object sender, RoutedEventArgs e)
+        {
+            for (int i = 0; i < Items.Count; i++)
+            {
+                if (Items[i].Type == "String" && Items[i].AllowedValues.Count == 0)
+                {
+                    // Children[1] is the input control, since the helpers add the label first.
+                    Items[i].Value = (Items[i].Crtl.Children[1] as TextBox).Text;
+                }
+                if (Items[i].Type == "String" && Items[i].AllowedValues.Count > 0)
+                {
+                    Items[i].Value = (Items[i].Crtl.Children[1] as ComboBox).Text;
+                }
+            }
+            AmazonCloudFormationClient cl = new AmazonCloudFormationClient(QualefenAwsHelper.Credentials);
+            CreateStackRequest st = new CreateStackRequest();
+            // The tick count keeps stack names distinct on each click.
+            st.StackName = "Stack" + DateTime.Now.Ticks;
+            st.TemplateBody = File.ReadAllText(Filepath);
+            // Every parsed parameter is sent, including non-String ones whose Value was never set
+            // by this form.
+            foreach (var v in Items)
+            {
+                st.Parameters.Add(new Parameter()
+                {
+                    ParameterKey = v.Name,
+                    ParameterValue = v.Value
+                });
+            }
+            cl.CreateStack(st);
+        }
+    }
+    public static class WpfHelper
+    {
+        /// <summary>
+        /// Returns a panel with the label at index 0 and the input at index 1, which the create
+        /// handler relies on.
+        /// </summary>
+        public static StackPanel GetTextbox(string Name, string Description)
+        {
+            var ret = new StackPanel();
+            ret.Children.Add(new Label() { Content = Description });
+            ret.Children.Add(new TextBox() { Name = Name });
+            return ret;
+        }
+
+        public static StackPanel GetCombobox(string Name, string Description, List<string>Values)
+        {
+            var ret = new StackPanel();
+            ret.Children.Add(new Label() { Content = Description });
+            var cb = new ComboBox();
+            cb.Name = Name;
+            foreach (string v in Values)
+            {
+                cb.Items.Add(v);
+            }
+            // Preselects the first allowed value; with an empty list no item is selected.
+            cb.SelectedIndex = 0;
+            ret.Children.Add(cb);
+            return ret;
+        }
+    }
+}
