@@ -25,6 +25,8 @@ namespace RegionalMap.Tests
             Assert.Equal("v", vpc.Vgw.Type);
             Assert.Equal("available", vpc.Vgw.State);
             Assert.Contains(vpc.AZs, z => z.Name == "c" && z.Subnets.Count == 0);
+            // The default VPC has no VPN gateway, and borrows none from the stack's VPC.
+            Assert.Null(map.VPCs.Single(v => v.Subnet == "172.31.0.0/16").Vgw);
 
             QualefenVpcSubnet publicSubnet = vpc.AZs.Single(z => z.Name == "a").Subnets.Single();
             Assert.Equal("10.7.1.0/24", publicSubnet.Subnet);
