@@ -34,13 +34,13 @@ public partial class MainWindow : System.Windows.Controls.Ribbon.RibbonWindow
         try
         {
 
-            RegistryKey commaKey;
-            if (Registry.CurrentUser.OpenSubKey("SOFTWARE\\QUALEFEN\\AWSTools") != null)
+            RegistryKey commaKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\QUALEFEN\\AWSTools");
+            if (commaKey != null)
             {
-                commaKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\QUALEFEN\\AWSTools");
                 tbAccessKey.Text = (string)commaKey.GetValue("AccessKey");
                 pbSecret.Password = (string)commaKey.GetValue("SecureKey");
                 tbPem.Text = (string)commaKey.GetValue("PemPath");
+                commaKey.Close();
             }
 
         }
@@ -63,9 +63,9 @@ public partial class MainWindow : System.Windows.Controls.Ribbon.RibbonWindow
         }
 
 
-        // Throws DirectoryNotFoundException if there is no Templates folder under the current
-        // directory.
-        string[] files = Directory.GetFiles("Templates", "*.template");
+        // Without a Templates folder under the current directory the CloudFormation menu stays
+        // empty.
+        string[] files = Directory.Exists("Templates") ? Directory.GetFiles("Templates", "*.template") : new string[0];
 
         foreach (string file in files)
         {
@@ -112,6 +112,7 @@ public partial class MainWindow : System.Windows.Controls.Ribbon.RibbonWindow
     {
         RegistryKey commaKey = Registry.CurrentUser.CreateSubKey("SOFTWARE\\QUALEFEN\\AWSTools");
         commaKey.SetValue("PemPath", PemPath);
+        commaKey.Close();
     }
 
     private void StoreCred(string AccessKey, string SecretKey)
@@ -119,13 +120,14 @@ public partial class MainWindow : System.Windows.Controls.Ribbon.RibbonWindow
         RegistryKey commaKey = Registry.CurrentUser.CreateSubKey("SOFTWARE\\QUALEFEN\\AWSTools");
         commaKey.SetValue("AccessKey", AccessKey);
         commaKey.SetValue("SecureKey", SecretKey);
+        commaKey.Close();
     }
 
     private bool TestCred(string AccessKey, string SecretKey)
     {
-        bool isValid = true;
-        // Keys of other lengths skip the cloud check and are reported valid.
-        if (AccessKey.Length == 20 && SecretKey.Length == 40)
+        // Keys of other lengths are reported invalid without the cloud check.
+        bool isValid = AccessKey.Length == 20 && SecretKey.Length == 40;
+        if (isValid)
         {
             BasicAWSCredentials credentials = new BasicAWSCredentials(AccessKey, SecretKey);
             AmazonEC2Client client = new AmazonEC2Client(credentials);
@@ -155,13 +157,13 @@ public partial class MainWindow : System.Windows.Controls.Ribbon.RibbonWindow
         string PemPath = "";
         try
         {
-            RegistryKey commaKey;
-            if (Registry.CurrentUser.OpenSubKey("SOFTWARE\\QUALEFEN\\AWSTools") != null)
+            RegistryKey commaKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\QUALEFEN\\AWSTools");
+            if (commaKey != null)
             {
-                commaKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\QUALEFEN\\AWSTools");
                 AccessKey = (string)commaKey.GetValue("AccessKey");
                 SecretKey = (string)commaKey.GetValue("SecureKey");
                 PemPath = (string)commaKey.GetValue("PemPath");
+                commaKey.Close();
             }
             else
             {
@@ -200,6 +202,12 @@ public partial class MainWindow : System.Windows.Controls.Ribbon.RibbonWindow
     }
     private void rbGraph_Click(object sender, RoutedEventArgs e)
     {
+        // The map is read for the picked region, so without one there is nothing to load.
+        if (Region == null)
+        {
+            MessageBox.Show("Please select a region!");
+            return;
+        }
         //Update the Credentials and Region
         QualefenAwsHelper.Init(QualefenAwsHelper.Credentials, Region);
 

@@ -253,8 +253,9 @@ namespace RegionalMap
             pwinst.InstanceId = Id;
 
             GetConsoleOutputResponse pwdata = ec2Client.GetConsoleOutput(pwinst);
-            // The service returns console output Base64 encoded. It is decoded here to UTF-8 text.
-            Byte[] b = System.Convert.FromBase64String((pwdata.GetConsoleOutputResult.ConsoleOutput.Output));
+            // The service returns console output Base64 encoded. It is decoded here to UTF-8 text;
+            // an instance with no output yet gives none, which decodes to empty text.
+            Byte[] b = System.Convert.FromBase64String((pwdata.GetConsoleOutputResult.ConsoleOutput.Output ?? ""));
             return Encoding.UTF8.GetString(b);
 
         }

@@ -17,7 +17,7 @@ namespace RegionalMap.Views
         List<CloudFrontParameter> Items;
         string Filepath;
         /// <summary>
-        /// Builds one input per String parameter of the template, then a Create button.
+        /// Builds one input per parameter of the template, then a Create button.
         /// </summary>
         public ViewRequestInstance(string filepath)
         {
@@ -25,25 +25,29 @@ namespace RegionalMap.Views
             int i = 0;
             string cf = File.ReadAllText(filepath);
             Filepath = filepath;
-            // The Parameters block is cut out as raw text between "Parameters": and the next
-            // "Resources" and must come before it.
-            int a = cf.IndexOf("\"Parameters\":") + "\"Parameters\":".Length;
-            int b = cf.IndexOf("Resources");
-            string tmp = cf.Substring(a, b - a);
-            // Drops the text from the last comma on, so the block must end with a comma before
-            // "Resources".
-            tmp = tmp.Substring(0, tmp.LastIndexOf(","));
-            Items = CloudFrontParameter.GetFromJson(tmp);
+            // A template without a Parameters block gets the Create button alone.
+            Items = new List<CloudFrontParameter>();
+            if (cf.Contains("\"Parameters\":"))
+            {
+                // The Parameters block is cut out as raw text between "Parameters": and the
+                // "Resources": key after it, so it must come before Resources.
+                int a = cf.IndexOf("\"Parameters\":") + "\"Parameters\":".Length;
+                int b = cf.IndexOf("\"Resources\":", a);
+                string tmp = cf.Substring(a, b - a);
+                // Drops the text from the last comma on, so the block must end with a comma before
+                // "Resources".
+                tmp = tmp.Substring(0, tmp.LastIndexOf(","));
+                Items = CloudFrontParameter.GetFromJson(tmp);
+            }
             for (; i < Items.Count; i++)
             {
-                // Free String parameters get a text box; those with AllowedValues get a combo box.
-                // Other types get no control.
-                if (Items[i].Type == "String" && Items[i].AllowedValues.Count == 0)
+                // Parameters of any type get a text box; those with AllowedValues get a combo box.
+                if (Items[i].AllowedValues.Count == 0)
                 {
                     Items[i].Crtl = WpfHelper.GetTextbox(Items[i].Name, Items[i].Name);
                     MainStack.Children.Add(Items[i].Crtl);
                 }
-                if (Items[i].Type == "String" && Items[i].AllowedValues.Count > 0)
+                if (Items[i].AllowedValues.Count > 0)
                 {
                     Items[i].Crtl = WpfHelper.GetCombobox(Items[i].Name, Items[i].Name, Items[i].AllowedValues);
                     MainStack.Children.Add(Items[i].Crtl);
@@ -62,12 +66,12 @@ namespace RegionalMap.Views
         {
             for (int i = 0; i < Items.Count; i++)
             {
-                if (Items[i].Type == "String" && Items[i].AllowedValues.Count == 0)
+                if (Items[i].AllowedValues.Count == 0)
                 {
                     // Children[1] is the input control, since the helpers add the label first.
                     Items[i].Value = (Items[i].Crtl.Children[1] as TextBox).Text;
                 }
-                if (Items[i].Type == "String" && Items[i].AllowedValues.Count > 0)
+                if (Items[i].AllowedValues.Count > 0)
                 {
                     Items[i].Value = (Items[i].Crtl.Children[1] as ComboBox).Text;
                 }
@@ -77,8 +81,7 @@ namespace RegionalMap.Views
             // The tick count keeps stack names distinct on each click.
             st.StackName = "Stack" + DateTime.Now.Ticks;
             st.TemplateBody = File.ReadAllText(Filepath);
-            // Every parsed parameter is sent, including non-String ones whose Value was never set
-            // by this form.
+            // Every parsed parameter is sent with the value of its input.
             foreach (var v in Items)
             {
                 st.Parameters.Add(new Parameter()
