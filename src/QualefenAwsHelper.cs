@@ -39,25 +39,16 @@ namespace RegionalMap
 
         public static BasicAWSCredentials Credentials { get { return Cred; } set { } }
 
-        private static RegionEndpoint _Region1
-        {
-            get { return _Region; }
-            set
-            {
-                _Region = value;
-            }
-        }
-        
         /// <summary>
         /// Setting the region drops the cached client. The next call then builds a new client for
         /// the new region, so requests never go to the old endpoint.
         /// </summary>
         public static RegionEndpoint Region           
         {
-            get { return _Region1; }
+            get { return _Region; }
             set
             {
-                _Region1 = value;
+                _Region = value;
                 ec2Client = null; 
             }
         }
@@ -68,11 +59,11 @@ namespace RegionalMap
         /// Must run before any other call. Every lazily built client uses the credentials and
         /// region stored here.
         /// </summary>
-        public static void Init(BasicAWSCredentials cred, RegionEndpoint reregion)
+        public static void Init(BasicAWSCredentials cred, RegionEndpoint region)
         {
             Cred = cred;
 
-            Region = reregion;
+            Region = region;
         }
 
 
@@ -93,9 +84,9 @@ namespace RegionalMap
         {
             if (ec2Client == null)
                     ec2Client = new AmazonEC2Client(Cred, QualefenAwsHelper.Region);
-            DescribeAvailabilityZonesRequest mAzz = new DescribeAvailabilityZonesRequest();
+            DescribeAvailabilityZonesRequest dazs = new DescribeAvailabilityZonesRequest();
             
-            return ec2Client.DescribeAvailabilityZones(mAzz).DescribeAvailabilityZonesResult.AvailabilityZone;
+            return ec2Client.DescribeAvailabilityZones(dazs).DescribeAvailabilityZonesResult.AvailabilityZone;
         }
 
         /// <summary>
@@ -106,14 +97,14 @@ namespace RegionalMap
         {
             if (ec2Client == null)
                     ec2Client = new AmazonEC2Client(Cred, QualefenAwsHelper.Region);
-            DescribeSubnetsRequest dvpc = new DescribeSubnetsRequest();
+            DescribeSubnetsRequest dsubnets = new DescribeSubnetsRequest();
 
             if (lFilter != null)
             {
-                dvpc.Filter = lFilter;
+                dsubnets.Filter = lFilter;
             }
 
-            return ec2Client.DescribeSubnets(dvpc).DescribeSubnetsResult.Subnet;
+            return ec2Client.DescribeSubnets(dsubnets).DescribeSubnetsResult.Subnet;
         }
 
         /// <summary>
@@ -144,14 +135,14 @@ namespace RegionalMap
         {
             if (ec2Client == null)
                     ec2Client = new AmazonEC2Client(Cred, QualefenAwsHelper.Region);
-            DescribeInstancesRequest dvpc = new DescribeInstancesRequest();
+            DescribeInstancesRequest dinstances = new DescribeInstancesRequest();
 
             if (lFilter != null)
             {
-                dvpc.Filter = lFilter;
+                dinstances.Filter = lFilter;
             }
 
-            return ec2Client.DescribeInstances(dvpc).DescribeInstancesResult.Reservation;
+            return ec2Client.DescribeInstances(dinstances).DescribeInstancesResult.Reservation;
         }
 
         public static List<Reservation> GetEc2Instances(Subnet sSubnet)
@@ -190,11 +181,11 @@ namespace RegionalMap
             if (ec2Client == null)
                     ec2Client = new AmazonEC2Client(Cred, QualefenAwsHelper.Region);
 
-            DescribeVpnGatewaysRequest igws = new DescribeVpnGatewaysRequest();
+            DescribeVpnGatewaysRequest vgws = new DescribeVpnGatewaysRequest();
 
-            igws.Filter.Add(new Filter() { Name = "attachment.vpc-id", Value = { vpcId } });
+            vgws.Filter.Add(new Filter() { Name = "attachment.vpc-id", Value = { vpcId } });
 
-            return ec2Client.DescribeVpnGateways(igws).DescribeVpnGatewaysResult.VpnGateway;
+            return ec2Client.DescribeVpnGateways(vgws).DescribeVpnGatewaysResult.VpnGateway;
 
         }
 
@@ -249,13 +240,13 @@ namespace RegionalMap
             if (ec2Client == null)
                     ec2Client = new AmazonEC2Client(Cred, QualefenAwsHelper.Region);
 
-            GetConsoleOutputRequest pwinst = new GetConsoleOutputRequest();
-            pwinst.InstanceId = Id;
+            GetConsoleOutputRequest coinst = new GetConsoleOutputRequest();
+            coinst.InstanceId = Id;
 
-            GetConsoleOutputResponse pwdata = ec2Client.GetConsoleOutput(pwinst);
+            GetConsoleOutputResponse codata = ec2Client.GetConsoleOutput(coinst);
             // The service returns console output Base64 encoded. It is decoded here to UTF-8 text;
             // an instance with no output yet gives none, which decodes to empty text.
-            Byte[] b = System.Convert.FromBase64String((pwdata.GetConsoleOutputResult.ConsoleOutput.Output ?? ""));
+            Byte[] b = System.Convert.FromBase64String(codata.GetConsoleOutputResult.ConsoleOutput.Output ?? "");
             return Encoding.UTF8.GetString(b);
 
         }
@@ -264,7 +255,7 @@ namespace RegionalMap
         /// Sends the stop request and returns without waiting for the instance to reach the stopped
         /// state.
         /// </summary>
-        public static void StopEc2Instace(string Id)
+        public static void StopEc2Instance(string Id)
         {
             if (ec2Client == null)
                     ec2Client = new AmazonEC2Client(Cred, QualefenAwsHelper.Region);
@@ -277,7 +268,7 @@ namespace RegionalMap
         /// <summary>
         /// Sends the start request and returns without waiting for the instance to be running.
         /// </summary>
-        public static void StartEc2Instace(string Id)
+        public static void StartEc2Instance(string Id)
         {
             if (ec2Client == null)
                     ec2Client = new AmazonEC2Client(Cred, QualefenAwsHelper.Region);

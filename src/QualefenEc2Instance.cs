@@ -116,11 +116,11 @@ namespace RegionalMap
 
         public void Stop()
         {
-            QualefenAwsHelper.StopEc2Instace(this.Id);
+            QualefenAwsHelper.StopEc2Instance(this.Id);
         }
         public void Start()
         {
-            QualefenAwsHelper.StartEc2Instace(this.Id);
+            QualefenAwsHelper.StartEc2Instance(this.Id);
         }
 
         public QualefenEc2Instance()
