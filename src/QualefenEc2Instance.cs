@@ -32,12 +32,11 @@ namespace RegionalMap
         /// </summary>
         public string GetPw()
         {
-            string _PathOpenSsl = PathOpenSsl;
             // The missing-file warnings only inform; execution continues and the later openssl
             // call fails on its own.
-            if (!File.Exists(_PathOpenSsl))
+            if (!File.Exists(PathOpenSsl))
             {
-                System.Windows.MessageBox.Show("Openssl missing! Please check "+ _PathOpenSsl);
+                System.Windows.MessageBox.Show("Openssl missing! Please check "+ PathOpenSsl);
             }
 
             string PathKey = QualefenAwsHelper.PemPath;
@@ -47,15 +46,15 @@ namespace RegionalMap
             }
 
             string Value = "";
-            string tmp = QualefenAwsHelper.GetEc2Pw(this.Id);
+            string passwordData = QualefenAwsHelper.GetEc2Pw(this.Id);
             // An empty result means the encrypted password is not yet available for this instance.
-            if (tmp.Length > 0)
+            if (passwordData.Length > 0)
             {
                 //we need to write the bytes into a file so we can feed it to openssl as parameter
-                File.WriteAllBytes("TmpFile.raw", Convert.FromBase64String(tmp));
+                File.WriteAllBytes("TmpFile.raw", Convert.FromBase64String(passwordData));
 
                 //openssl execution parameters
-                System.Diagnostics.ProcessStartInfo si = new ProcessStartInfo(_PathOpenSsl, "rsautl -decrypt -inkey \"" + PathKey + "\" -in TmpFile.raw");
+                System.Diagnostics.ProcessStartInfo si = new ProcessStartInfo(PathOpenSsl, "rsautl -decrypt -inkey \"" + PathKey + "\" -in TmpFile.raw");
 
                 // Standard output must be redirected, with shell execute off, so the decrypted
                 // text can be read back here.
@@ -64,12 +63,12 @@ namespace RegionalMap
                 si.CreateNoWindow = true;
 
 
-                Process SshKeyGen = Process.Start(si);
+                Process openSsl = Process.Start(si);
                 
                 // The process waits for exit before reading; this assumes the output is small
                 // enough not to fill the pipe buffer.
-                SshKeyGen.WaitForExit();
-                Value = SshKeyGen.StandardOutput.ReadToEnd();
+                openSsl.WaitForExit();
+                Value = openSsl.StandardOutput.ReadToEnd();
                 // The temporary file is relative to the working directory, so two decryptions at
                 // once would share it.
                 File.Delete("TmpFile.raw");
@@ -93,7 +92,7 @@ namespace RegionalMap
             return (Value);
         }
         
-        public void ConncectWithRDP()
+        public void ConnectWithRDP()
         {
             Process.Start("mstsc.exe", "/v:" + this.PublicDnsName);
         }
@@ -131,9 +130,9 @@ namespace RegionalMap
         /// <summary>
         /// Requires at least one instance in the reservation; only the first one is read.
         /// </summary>
-        public QualefenEc2Instance(Reservation Instance)
+        public QualefenEc2Instance(Reservation reservation)
         {
-            var mainInstance = Instance.RunningInstance[0];
+            var mainInstance = reservation.RunningInstance[0];
             this.Nic = new List<QualefenEc2NetworkInterface>();
             Id = mainInstance.InstanceId;
             // With several "Name" tags, the last one wins; with none, Name stays null.

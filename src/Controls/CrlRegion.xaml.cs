@@ -92,7 +92,7 @@ namespace RegionalMap.Controls
             AddAction(menu, "Stop", () => inst.Stop());
             AddAction(menu, "Console output", () => MessageBox.Show(inst.GetConsoleOutput()));
             AddAction(menu, "Password", () => MessageBox.Show(inst.GetPw()));
-            AddAction(menu, "RDP", () => inst.ConncectWithRDP());
+            AddAction(menu, "RDP", () => inst.ConnectWithRDP());
             AddAction(menu, "Browser", () => inst.ConnectWithBrowser("http"));
             spInst.ContextMenu = menu;
         }
