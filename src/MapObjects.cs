@@ -104,9 +104,9 @@ namespace RegionalMap
     {
        private string _prefix;
 
-        public QualefenVpc(string subnet, string id)
+        public QualefenVpc(string cidrBlock, string id)
         {
-            Subnet = subnet ;
+            CidrBlock = cidrBlock ;
             Id = id;
             AZs = new List<QualefenAz>();
         }
@@ -117,7 +117,7 @@ namespace RegionalMap
         /// </summary>
         public QualefenVpc(Vpc vVpc)
         {
-            Subnet = vVpc.CidrBlock;
+            CidrBlock = vVpc.CidrBlock;
             Id = vVpc.VpcId;
             AZs = new List<QualefenAz>();
             List<AvailabilityZone> lZones = QualefenAwsHelper.GetAZs();
@@ -136,10 +136,7 @@ namespace RegionalMap
             
         }
 
-        /// <summary>
-        /// Holds the VPC's CIDR block, despite the name.
-        /// </summary>
-        public string Subnet
+        public string CidrBlock
         {
             get { return _prefix; }
             set { _prefix = value; }
@@ -189,9 +186,9 @@ namespace RegionalMap
         private List<QualefenEc2Instance> _insts;
 
 
-        public QualefenVpcSubnet(string subnet, string id)
+        public QualefenVpcSubnet(string cidrBlock, string id)
         {
-            Subnet = subnet;
+            CidrBlock = cidrBlock;
             Id = id;
             Instances = new List<QualefenEc2Instance>();
         }
@@ -202,13 +199,13 @@ namespace RegionalMap
         /// </summary>
         public QualefenVpcSubnet(Subnet sSubnet)
         {
-            Subnet = sSubnet.CidrBlock;
+            CidrBlock = sSubnet.CidrBlock;
             Id = sSubnet.SubnetId;
             Instances = new List<QualefenEc2Instance>();
             Routes = new List<QUALEFENRoute>();
-            List<Reservation> mSubNets = QualefenAwsHelper.GetEc2Instances(sSubnet);
+            List<Reservation> reservations = QualefenAwsHelper.GetEc2Instances(sSubnet);
 
-            foreach (Reservation res in mSubNets)
+            foreach (Reservation res in reservations)
             {
                 Instances.Add(new QualefenEc2Instance(res));
             }
@@ -250,7 +247,7 @@ namespace RegionalMap
         }
         
 
-        public string Subnet
+        public string CidrBlock
         {
             get { return _net; }
             set { _net = value; }
@@ -322,21 +319,20 @@ namespace RegionalMap
     }
 
     /// <summary>
-    /// Type is "i" for an internet gateway and "v" for a VPN gateway. Ip holds the gateway id, not
-    /// an address.
+    /// Type is "i" for an internet gateway and "v" for a VPN gateway.
     /// </summary>
     public class QualefenVpcGw
     {
 
         string _name;
-        string _ip;
+        string _id;
         string _type;
         string _state;
 
-        public QualefenVpcGw(string name, string ip, string type = "i")
+        public QualefenVpcGw(string name, string id, string type = "i")
         {
             Name = name;
-            Ip = ip;
+            Id = id;
             Type = type;
         }
 
@@ -352,7 +348,7 @@ namespace RegionalMap
                 }
             }
 
-            Ip = igw.InternetGatewayId;
+            Id = igw.InternetGatewayId;
             Type = "i";
             // Internet gateways carry no state here, so a fixed placeholder is shown.
             State = "N/A";
@@ -368,7 +364,7 @@ namespace RegionalMap
                 }
             }
 
-            Ip = vgw.VpnGatewayId;
+            Id = vgw.VpnGatewayId;
             Type = "v";
             State = vgw.VpnGatewayState;
         }
@@ -379,10 +375,10 @@ namespace RegionalMap
             set { _name = value; }
         }
 
-        public string Ip
+        public string Id
         {
-            get { return _ip; }
-            set { _ip = value; }
+            get { return _id; }
+            set { _id = value; }
         }
 
         public string Type

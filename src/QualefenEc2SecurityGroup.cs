@@ -8,7 +8,7 @@ namespace RegionalMap
     /// </summary>
     public class QualefenEc2SecurityGroup
     {
-        public string Desciption { get; set; }
+        public string Description { get; set; }
         public string Id { get; set; }
         public string Name { get; set; }
         public List<QualefenEc2SecurityGroupRule> Rules;
@@ -18,7 +18,7 @@ namespace RegionalMap
             // The list is created first so a group with no permissions leaves an empty list, not
             // null.
             Rules = new List<QualefenEc2SecurityGroupRule>();
-            this.Desciption = SecGroup.GroupDescription;
+            this.Description = SecGroup.GroupDescription;
             this.Id = SecGroup.GroupId;
             this.Name = SecGroup.GroupName;
             foreach(var ippermission in SecGroup.IpPermission)

@@ -4,12 +4,12 @@ using System;
 namespace RegionalMap
 {
     /// <summary>
-    /// One inbound permission; SrcPort and DstPort hold the FromPort..ToPort range.
+    /// One inbound permission; FromPort and ToPort hold its port range.
     /// </summary>
     public class QualefenEc2SecurityGroupRule
     {
-        public decimal SrcPort { get; set; }
-        public decimal DstPort { get; set; }
+        public decimal FromPort { get; set; }
+        public decimal ToPort { get; set; }
         public string Protocol { get; set; }
         public string Name { get; set; }
         public string Range { get; set; }
@@ -17,9 +17,9 @@ namespace RegionalMap
         public QualefenEc2SecurityGroupRule(IpPermission ipP)
         {
 
-            SrcPort = ipP.FromPort;
+            FromPort = ipP.FromPort;
             Protocol = ipP.IpProtocol;
-            DstPort = ipP.ToPort;
+            ToPort = ipP.ToPort;
             // Ranges are concatenated with no separator, and Range stays null when there are none.
             foreach (var r in ipP.IpRange)
             {

@@ -21,7 +21,7 @@ namespace RegionalMap.Controls
             MainStack.Children.Add(new TextBlock() { Text = region.Name, FontWeight = FontWeights.Bold, Margin = new Thickness(4) });
             foreach (QualefenVpc vpc in region.VPCs)
             {
-                StackPanel spVpc = AddBox(MainStack, "VPC " + vpc.Id + "  " + vpc.Subnet);
+                StackPanel spVpc = AddBox(MainStack, "VPC " + vpc.Id + "  " + vpc.CidrBlock);
                 AddGateway(spVpc, "Internet gateway", vpc.Igw);
                 AddGateway(spVpc, "VPN gateway", vpc.Vgw);
                 WrapPanel wpZones = new WrapPanel();
@@ -31,7 +31,7 @@ namespace RegionalMap.Controls
                     StackPanel spAz = AddBox(wpZones, "Zone " + az.Name);
                     foreach (QualefenVpcSubnet sn in az.Subnets)
                     {
-                        StackPanel spSubnet = AddBox(spAz, "Subnet " + sn.Id + "  " + sn.Subnet + (sn.IsPublic ? "  public" : "  private"));
+                        StackPanel spSubnet = AddBox(spAz, "Subnet " + sn.Id + "  " + sn.CidrBlock + (sn.IsPublic ? "  public" : "  private"));
                         spSubnet.Children.Add(new TextBlock() { Text = "Route table " + sn.RouteTableId });
                         foreach (QUALEFENRoute r in sn.Routes)
                         {
@@ -61,7 +61,7 @@ namespace RegionalMap.Controls
         {
             if (gw != null)
             {
-                parent.Children.Add(new TextBlock() { Text = kind + " " + gw.Name + " " + gw.Ip + " " + gw.State });
+                parent.Children.Add(new TextBlock() { Text = kind + " " + gw.Name + " " + gw.Id + " " + gw.State });
             }
         }
 
@@ -82,7 +82,7 @@ namespace RegionalMap.Controls
                     StackPanel spGroup = AddBox(spNic, "Security group " + sg.Name + "  " + sg.Id);
                     foreach (QualefenEc2SecurityGroupRule rule in sg.Rules)
                     {
-                        spGroup.Children.Add(new TextBlock() { Text = rule.Protocol + " " + rule.SrcPort + "-" + rule.DstPort + " " + rule.Range });
+                        spGroup.Children.Add(new TextBlock() { Text = rule.Protocol + " " + rule.FromPort + "-" + rule.ToPort + " " + rule.Range });
                     }
                 }
             }

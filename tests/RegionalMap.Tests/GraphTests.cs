@@ -16,29 +16,29 @@ namespace RegionalMap.Tests
 
             Assert.Equal(RegionEndpoint.USEast1.DisplayName, map.Name);
             QualefenVpc vpc = map.VPCs.Single(v => v.AZs.Any(z => z.Subnets.Any(s => s.Instances.Any(i => i.Name == "graph"))));
-            Assert.Equal("10.7.0.0/16", vpc.Subnet);
+            Assert.Equal("10.7.0.0/16", vpc.CidrBlock);
             Assert.StartsWith("vpc-", vpc.Id);
-            Assert.StartsWith("igw-", vpc.Igw.Ip);
+            Assert.StartsWith("igw-", vpc.Igw.Id);
             Assert.Equal("i", vpc.Igw.Type);
             Assert.Equal("N/A", vpc.Igw.State);
-            Assert.StartsWith("vgw-", vpc.Vgw.Ip);
+            Assert.StartsWith("vgw-", vpc.Vgw.Id);
             Assert.Equal("v", vpc.Vgw.Type);
             Assert.Equal("available", vpc.Vgw.State);
             Assert.Contains(vpc.AZs, z => z.Name == "c" && z.Subnets.Count == 0);
             // The default VPC has no VPN gateway, and borrows none from the stack's VPC.
-            Assert.Null(map.VPCs.Single(v => v.Subnet == "172.31.0.0/16").Vgw);
+            Assert.Null(map.VPCs.Single(v => v.CidrBlock == "172.31.0.0/16").Vgw);
 
             QualefenVpcSubnet publicSubnet = vpc.AZs.Single(z => z.Name == "a").Subnets.Single();
-            Assert.Equal("10.7.1.0/24", publicSubnet.Subnet);
+            Assert.Equal("10.7.1.0/24", publicSubnet.CidrBlock);
             Assert.StartsWith("subnet-", publicSubnet.Id);
             Assert.True(publicSubnet.IsPublic);
             Assert.StartsWith("rtb-", publicSubnet.RouteTableId);
-            Assert.Contains(publicSubnet.Routes, r => r.Network == "0.0.0.0/0" && r.Gateway == vpc.Igw.Ip);
+            Assert.Contains(publicSubnet.Routes, r => r.Network == "0.0.0.0/0" && r.Gateway == vpc.Igw.Id);
             Assert.Contains(publicSubnet.Routes, r => r.Network == "10.7.0.0/16" && r.Gateway == "local");
 
             // No association: the VPC's main table, which has the local route alone.
             QualefenVpcSubnet privateSubnet = vpc.AZs.Single(z => z.Name == "b").Subnets.Single();
-            Assert.Equal("10.7.2.0/24", privateSubnet.Subnet);
+            Assert.Equal("10.7.2.0/24", privateSubnet.CidrBlock);
             Assert.False(privateSubnet.IsPublic);
             Assert.StartsWith("rtb-", privateSubnet.RouteTableId);
             Assert.NotEqual(publicSubnet.RouteTableId, privateSubnet.RouteTableId);
@@ -64,11 +64,11 @@ namespace RegionalMap.Tests
 
             QualefenEc2SecurityGroup group = nic.SecurityGroups.Single();
             Assert.StartsWith("sg-", group.Id);
-            Assert.Equal("rdp", group.Desciption);
+            Assert.Equal("rdp", group.Description);
             QualefenEc2SecurityGroupRule rule = group.Rules.Single();
             Assert.Equal("tcp", rule.Protocol);
-            Assert.Equal(3389m, rule.SrcPort);
-            Assert.Equal(3389m, rule.DstPort);
+            Assert.Equal(3389m, rule.FromPort);
+            Assert.Equal(3389m, rule.ToPort);
             Assert.Equal("10.0.0.0/8", rule.Range);
         }
     }
