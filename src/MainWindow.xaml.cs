@@ -34,13 +34,13 @@ public partial class MainWindow : System.Windows.Controls.Ribbon.RibbonWindow
         try
         {
 
-            RegistryKey commaKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\QUALEFEN\\AWSTools");
-            if (commaKey != null)
+            RegistryKey settingsKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\QUALEFEN\\AWSTools");
+            if (settingsKey != null)
             {
-                tbAccessKey.Text = (string)commaKey.GetValue("AccessKey");
-                pbSecret.Password = (string)commaKey.GetValue("SecureKey");
-                tbPem.Text = (string)commaKey.GetValue("PemPath");
-                commaKey.Close();
+                tbAccessKey.Text = (string)settingsKey.GetValue("AccessKey");
+                pbSecret.Password = (string)settingsKey.GetValue("SecureKey");
+                tbPem.Text = (string)settingsKey.GetValue("PemPath");
+                settingsKey.Close();
             }
 
         }
@@ -110,17 +110,17 @@ public partial class MainWindow : System.Windows.Controls.Ribbon.RibbonWindow
 
     private void StorePemPath(string PemPath)
     {
-        RegistryKey commaKey = Registry.CurrentUser.CreateSubKey("SOFTWARE\\QUALEFEN\\AWSTools");
-        commaKey.SetValue("PemPath", PemPath);
-        commaKey.Close();
+        RegistryKey settingsKey = Registry.CurrentUser.CreateSubKey("SOFTWARE\\QUALEFEN\\AWSTools");
+        settingsKey.SetValue("PemPath", PemPath);
+        settingsKey.Close();
     }
 
     private void StoreCred(string AccessKey, string SecretKey)
     {
-        RegistryKey commaKey = Registry.CurrentUser.CreateSubKey("SOFTWARE\\QUALEFEN\\AWSTools");
-        commaKey.SetValue("AccessKey", AccessKey);
-        commaKey.SetValue("SecureKey", SecretKey);
-        commaKey.Close();
+        RegistryKey settingsKey = Registry.CurrentUser.CreateSubKey("SOFTWARE\\QUALEFEN\\AWSTools");
+        settingsKey.SetValue("AccessKey", AccessKey);
+        settingsKey.SetValue("SecureKey", SecretKey);
+        settingsKey.Close();
     }
 
     private bool TestCred(string AccessKey, string SecretKey)
@@ -157,13 +157,13 @@ public partial class MainWindow : System.Windows.Controls.Ribbon.RibbonWindow
         string PemPath = "";
         try
         {
-            RegistryKey commaKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\QUALEFEN\\AWSTools");
-            if (commaKey != null)
+            RegistryKey settingsKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\QUALEFEN\\AWSTools");
+            if (settingsKey != null)
             {
-                AccessKey = (string)commaKey.GetValue("AccessKey");
-                SecretKey = (string)commaKey.GetValue("SecureKey");
-                PemPath = (string)commaKey.GetValue("PemPath");
-                commaKey.Close();
+                AccessKey = (string)settingsKey.GetValue("AccessKey");
+                SecretKey = (string)settingsKey.GetValue("SecureKey");
+                PemPath = (string)settingsKey.GetValue("PemPath");
+                settingsKey.Close();
             }
             else
             {

@@ -20,25 +20,25 @@ namespace RegionalMap.Views
             InitializeComponent();
             Amazon.Runtime.BasicAWSCredentials cre = QualefenAwsHelper.Credentials;
             List<ArnItem> Items = new List<ArnItem>();
-            Amazon.EC2.AmazonEC2Client ac3Cli = new Amazon.EC2.AmazonEC2Client(cre);
+            Amazon.EC2.AmazonEC2Client ec2Cli = new Amazon.EC2.AmazonEC2Client(cre);
             var req = new Amazon.EC2.Model.DescribeInstancesRequest();
-            var s = ac3Cli.DescribeInstances(req).DescribeInstancesResult.Reservation;
-            foreach (var Instance in s)
+            var reservations = ec2Cli.DescribeInstances(req).DescribeInstancesResult.Reservation;
+            foreach (var reservation in reservations)
             {
                 // Only the first instance of each reservation is listed.
-                var mainInstance = Instance.RunningInstance[0];
+                var mainInstance = reservation.RunningInstance[0];
                 string AwsAz = mainInstance.Placement.AvailabilityZone;
                 // Trimming the zone letter gives the region, e.g. "us-east-1b" becomes
                 // "us-east-1", as needed in the ARN.
                 AwsAz = AwsAz.Substring(0, AwsAz.Length - 1);
                 // The ARN is built by hand as arn:aws:ec2:region:owner:instance/id.
                 Items.Add(new ArnItem("ec2", mainInstance.InstanceId, "arn:aws:ec2:" + AwsAz + ":"
-                    + Instance.OwnerId + ":instance/"
+                    + reservation.OwnerId + ":instance/"
                     + mainInstance.InstanceId));
             }
             Amazon.IdentityManagement.AmazonIdentityManagementServiceClient iamCli = new Amazon.IdentityManagement.AmazonIdentityManagementServiceClient(cre);
-            var tmpUsers = iamCli.ListUsers().ListUsersResult.Users;
-            foreach (var u in tmpUsers)
+            var users = iamCli.ListUsers().ListUsersResult.Users;
+            foreach (var u in users)
             {
                 // IAM returns the user's ARN directly, so no assembly is needed.
                 Items.Add(new ArnItem("iam", u.UserName, u.Arn));
