@@ -14,7 +14,7 @@ namespace RegionalMap.Views
     /// </summary>
     public partial class ViewRequestInstance : UserControl
     {
-        List<CloudFrontParameter> Items;
+        List<CloudFormationParameter> Items;
         string Filepath;
         /// <summary>
         /// Builds one input per parameter of the template, then a Create button.
@@ -23,34 +23,34 @@ namespace RegionalMap.Views
         {
             InitializeComponent();
             int i = 0;
-            string cf = File.ReadAllText(filepath);
+            string template = File.ReadAllText(filepath);
             Filepath = filepath;
             // A template without a Parameters block gets the Create button alone.
-            Items = new List<CloudFrontParameter>();
-            if (cf.Contains("\"Parameters\":"))
+            Items = new List<CloudFormationParameter>();
+            if (template.Contains("\"Parameters\":"))
             {
                 // The Parameters block is cut out as raw text between "Parameters": and the
                 // "Resources": key after it, so it must come before Resources.
-                int a = cf.IndexOf("\"Parameters\":") + "\"Parameters\":".Length;
-                int b = cf.IndexOf("\"Resources\":", a);
-                string tmp = cf.Substring(a, b - a);
+                int a = template.IndexOf("\"Parameters\":") + "\"Parameters\":".Length;
+                int b = template.IndexOf("\"Resources\":", a);
+                string parametersJson = template.Substring(a, b - a);
                 // Drops the text from the last comma on, so the block must end with a comma before
                 // "Resources".
-                tmp = tmp.Substring(0, tmp.LastIndexOf(","));
-                Items = CloudFrontParameter.GetFromJson(tmp);
+                parametersJson = parametersJson.Substring(0, parametersJson.LastIndexOf(","));
+                Items = CloudFormationParameter.GetFromJson(parametersJson);
             }
             for (; i < Items.Count; i++)
             {
                 // Parameters of any type get a text box; those with AllowedValues get a combo box.
                 if (Items[i].AllowedValues.Count == 0)
                 {
-                    Items[i].Crtl = WpfHelper.GetTextbox(Items[i].Name, Items[i].Name);
-                    MainStack.Children.Add(Items[i].Crtl);
+                    Items[i].Ctrl = WpfHelper.GetTextbox(Items[i].Name, Items[i].Name);
+                    MainStack.Children.Add(Items[i].Ctrl);
                 }
                 if (Items[i].AllowedValues.Count > 0)
                 {
-                    Items[i].Crtl = WpfHelper.GetCombobox(Items[i].Name, Items[i].Name, Items[i].AllowedValues);
-                    MainStack.Children.Add(Items[i].Crtl);
+                    Items[i].Ctrl = WpfHelper.GetCombobox(Items[i].Name, Items[i].Name, Items[i].AllowedValues);
+                    MainStack.Children.Add(Items[i].Ctrl);
                 }
 
 
@@ -69,11 +69,11 @@ namespace RegionalMap.Views
                 if (Items[i].AllowedValues.Count == 0)
                 {
                     // Children[1] is the input control, since the helpers add the label first.
-                    Items[i].Value = (Items[i].Crtl.Children[1] as TextBox).Text;
+                    Items[i].Value = (Items[i].Ctrl.Children[1] as TextBox).Text;
                 }
                 if (Items[i].AllowedValues.Count > 0)
                 {
-                    Items[i].Value = (Items[i].Crtl.Children[1] as ComboBox).Text;
+                    Items[i].Value = (Items[i].Ctrl.Children[1] as ComboBox).Text;
                 }
             }
             AmazonCloudFormationClient cl = new AmazonCloudFormationClient(QualefenAwsHelper.Credentials);

@@ -6,7 +6,7 @@ using Amazon;
 using System.Web.Script.Serialization;
 
 
-public class CloudFrontParameter
+public class CloudFormationParameter
 {
     public string Name { get; set; }
     public string Type { get; set; }
@@ -15,12 +15,12 @@ public class CloudFrontParameter
     public string MaxLength { get; set; }
     public List<string> AllowedValues { get; set; }
     public string Description { get; set; }
-    public System.Windows.Controls.StackPanel Crtl { get; set; }
+    public System.Windows.Controls.StackPanel Ctrl { get; set; }
     public string Value { get; set; }
 
-    public static List<CloudFrontParameter> GetFromJson(string Json)
+    public static List<CloudFormationParameter> GetFromJson(string Json)
     {
-        List<RegionalMap.Views.CloudFrontParameter> lParameter = new List<CloudFrontParameter>();
+        List<CloudFormationParameter> lParameter = new List<CloudFormationParameter>();
 
         System.Web.Script.Serialization.JavaScriptSerializer jSonSerializer = new System.Web.Script.Serialization.JavaScriptSerializer();
         // The cast assumes the JSON root is an object; an array or scalar root throws
@@ -29,7 +29,7 @@ public class CloudFrontParameter
 
         foreach (KeyValuePair<string, Object> param in parsedJson)
         {
-            CloudFrontParameter p = new CloudFrontParameter();
+            CloudFormationParameter p = new CloudFormationParameter();
 
             p.Name = param.Key;
             // Each parameter value must itself be a JSON object; the string casts fail if a field
